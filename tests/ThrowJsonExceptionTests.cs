@@ -10,7 +10,7 @@ using Xunit;
 public class ThrowJsonExceptionTests : ILogger
 {
     string logged;
-    public void Error(string message, Exception exception) => logged = message;
+    void ILogger.Error(string message, Exception exception) => logged = message;
 
     static (ExceptionContext, string) Run(string query, Exception ex)
     {
