@@ -27,7 +27,7 @@ namespace VallaLio.Seed.Diagnostics
                 {
                     name = ex.GetType().ToString(),
                     message = ((ex) is AppException) ? ex.Message : GetDefaultErrorMessage(),
-                    stacktrace = ex.ToString()
+                    stacktrace = filterContext.HttpContext.IsDebuggingEnabled ? ex.ToString() : null
                 },
                 JsonRequestBehavior = JsonRequestBehavior.AllowGet
             };

@@ -29,7 +29,7 @@ public class ThrowJsonExceptionTests : ILogger
         var (context, body) = Run("X-Requested-With=XMLHttpRequest", new AppException("Falta"));
         Assert.True(context.ExceptionHandled);
         Assert.Equal(400, context.HttpContext.Response.StatusCode);
-        Assert.StartsWith("{\"name\":\"VallaLio.Seed.ExceptionHandling.AppException\",\"message\":\"Falta\",\"stacktrace\":", body);
+        Assert.Equal("{\"name\":\"VallaLio.Seed.ExceptionHandling.AppException\",\"message\":\"Falta\",\"stacktrace\":null}", body);
         Assert.Equal("Falta", logged);
         (_, body) = Run("X-Requested-With=XMLHttpRequest", new Exception());
         Assert.Contains("\"message\":\"Se presentó", body);
@@ -40,6 +40,6 @@ public class ThrowJsonExceptionTests : ILogger
     {
         var (context, body) = Run("", new AppException("x"));
         Assert.False(context.ExceptionHandled);
-        Assert.Equal("", body);
+        Assert.Empty(body);
     }
 }
