@@ -26,7 +26,7 @@ namespace VallaLio.Seed.Diagnostics
                 Data = new
                 {
                     name = ex.GetType().ToString(),
-                    message = ((ex) is AppException) ? ex.Message : GetDefaultErrorMessage(),
+                    message = ex is AppException ? ex.Message : GetDefaultErrorMessage(),
                     stacktrace = filterContext.HttpContext.IsDebuggingEnabled ? ex.ToString() : null
                 },
                 JsonRequestBehavior = JsonRequestBehavior.AllowGet
