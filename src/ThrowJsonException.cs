@@ -36,12 +36,12 @@ namespace VallaLio.Seed.Diagnostics
         /// <summary>
         /// Registra el error en loggers disponibles
         /// </summary>
-        protected virtual void Logg(ExceptionContext ex)
+        protected virtual void Logg(ExceptionContext context)
         {
             if (LoggerFactory.MainLogger == null)
                 return;
 
-            LoggerFactory.MainLogger.Error(ex.Exception.Message, null);
+            LoggerFactory.MainLogger.Error(context.Exception.Message, null);
         }
 
         /// <summary>

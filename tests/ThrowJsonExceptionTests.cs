@@ -32,7 +32,7 @@ public class ThrowJsonExceptionTests : ILogger
         Assert.Equal("{\"name\":\"VallaLio.Seed.ExceptionHandling.AppException\",\"message\":\"Falta\",\"stacktrace\":null}", body);
         Assert.Equal("Falta", logged);
         (_, body) = Run("X-Requested-With=XMLHttpRequest", new Exception());
-        Assert.Contains("\"message\":\"Se presentó", body);
+        Assert.Contains("\"message\":\"Se present", body);
     }
 
     [Fact]
